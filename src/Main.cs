@@ -1,0 +1,301 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using System.Globalization;
+using System.Net;
+
+namespace MediaMetaMaster
+{
+    public partial class Main : Form
+    {
+        public Main()
+        {
+            InitializeComponent();
+        }
+
+        string m_processFolder = string.Empty;
+
+        #region Main Form Related
+        private void browseBut_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog folderDlg = new FolderBrowserDialog();
+            folderDlg.Description = "Select folder";
+            folderDlg.SelectedPath = Environment.SpecialFolder.MyComputer.ToString();
+
+            if (folderDlg.ShowDialog() == DialogResult.OK)
+            {
+                m_processFolder = folderDlg.SelectedPath.ToString();
+                folderPathText.Text = m_processFolder;
+            }
+        }
+
+        private void processBut_Click(object sender, EventArgs e)
+        {
+            bool hasImg = false;
+
+            // An empty path means no folder has been chosen yet. Browse is the only thing that
+            // sets it.
+            if (m_processFolder == "")
+            {
+                statusLab.Text = "Error: no folder selected";
+                MessageBox.Show("Error: no folder selected");
+                return;
+            }
+
+            if (Directory.Exists(m_processFolder))
+            {
+                mediaList.Items.Clear();
+                string[] subFolderSearch = Directory.GetDirectories(m_processFolder);
+                string subFolderPath = string.Empty;
+
+                foreach (string subFolder in subFolderSearch)
+                {
+                    // The listed name is the path lowercased and then title-cased, e.g. "the
+                    // matrix" becomes "The Matrix". Later paths are rebuilt from this text rather
+                    // than the real folder name.
+                    subFolderPath = CultureInfo.InvariantCulture.TextInfo.ToTitleCase(subFolder.ToLower()).ToString();
+
+                    hasImg = checkFolderImg(subFolder);
+
+                    if (hasImg == true)
+                    {
+                        mediaList.Items.Add(getFolderName(subFolderPath));
+                    }
+                    else
+                    {
+                        // The " *" suffix marks a folder with no cover. The code that selects and
+                        // sets images strips exactly these two characters.
+                        mediaList.Items.Add(getFolderName(subFolderPath) + " *");
+                    }
+                }
+                statusLab.Text = "Folder processed";
+            }
+            else
+            {
+                statusLab.Text = "Error: folder does not exist";
+                MessageBox.Show("Error: folder does not exist");
+            }
+        }
+
+        private void mediaList_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            string myURL = string.Empty;
+            string selectedMedia = (string)mediaList.SelectedItem;
+            if (selectedMedia == null)
+            {
+                return;
+            }
+            string folderImgPath = m_processFolder + "\\" + selectedMedia + "\\folder.jpg";
+            string backdropImgPath = m_processFolder + "\\" + selectedMedia + "\\backdrop.jpg";
+
+            if (coverImg.Image != null)
+            {
+                coverImg.Image = null;
+            }
+            if (backgroundImg.Image != null)
+            {
+                backgroundImg.Image = null;
+            }
+
+            // Entries for folders without folder.jpg end in " *". Dropping the last two characters
+            // gives the bare name, e.g. "Alien *" becomes "Alien", which is then used for the
+            // search text.
+            if (selectedMedia.IndexOf("*") == (selectedMedia.Length - 1))
+            {
+                selectedMedia = selectedMedia.Substring(0, selectedMedia.Length - 2);
+            }
+
+            loadImage("folder", folderImgPath);
+            loadImage("backdrop", backdropImgPath);
+
+            // Spaces become "+" as the query string encodes them.
+            selectedMedia = selectedMedia.Replace(" ", "+");
+
+            if (tvRad.Checked == true)
+            {
+                myURL = "http://thetvdb.com/?searchseriesid=&tab=listseries&function=Search&string=" + selectedMedia;
+            }
+            else
+            {
+                myURL = "http://www.themoviedb.org/search?search=" + selectedMedia;
+            }
+
+            try
+            {
+                browserWindow.Navigate(new Uri(myURL));
+                statusLab.Text = "Page displayed";
+            }
+            catch (UriFormatException ex)
+            {
+                statusLab.Text = "Error: URL invalid " + ex.ToString();
+                MessageBox.Show("Error: URL invalid " + ex.ToString());
+            }
+        }
+
+        #endregion
+
+        #region Media Related
+        /// <summary>
+        /// Only folder.jpg counts as having an image. A backdrop alone still leaves the folder
+        /// marked.
+        /// </summary>
+        private bool checkFolderImg(string folderPath)
+        {
+            bool imgExists = false;
+            if (File.Exists(folderPath + "\\folder.jpg"))
+            {
+                imgExists = true;
+            }
+
+            return imgExists;
+        }
+
+        private string getFolderName(string folderPath)
+        {
+            string folderName = string.Empty;
+
+            if (folderPath.LastIndexOf('\\') >= 0)
+            {
+                // Returns the text after the last backslash, e.g. "C:\Films\Alien" gives "Alien".
+                // A path with no backslash gives an empty string.
+                folderName = folderPath.Substring(folderPath.LastIndexOf('\\') + 1, folderPath.Length - (folderPath.LastIndexOf('\\') + 1));
+            }
+
+            return folderName;
+        }
+
+        private void loadImage(string imageType, string imagePath)
+        {
+            if (File.Exists(imagePath))
+            {
+                FileStream fs = new FileStream(imagePath, FileMode.Open, FileAccess.Read);
+
+                if (imageType == "folder")
+                {
+                    coverImg.SizeMode = PictureBoxSizeMode.StretchImage;
+                    coverImg.Image = Image.FromStream(fs);
+                }
+                else if (imageType == "backdrop")
+                {
+                    backgroundImg.SizeMode = PictureBoxSizeMode.StretchImage;
+                    backgroundImg.Image = Image.FromStream(fs);
+                }
+
+                fs.Close();
+            }
+        }
+        #endregion
+
+        #region Html Browser Related
+        private void browserWindow_Navigated(object sender, WebBrowserNavigatedEventArgs e)
+        {
+            if (browserWindow.Document != null)
+            {
+                browserWindow.Document.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
+                // The menu is rebuilt on every navigation. Document_ContextMenuShowing relies on
+                // it existing, and it can only fire after this subscription.
+                menuStrip = new ContextMenuStrip();
+                menuStrip.Items.Add("Set as folder image", null, this.setImage_Click);
+                menuStrip.Items.Add("Set as background image", null, this.setImage_Click);
+                menuStrip.Items.Add("-");
+                menuStrip.Items.Add("Back", null, this.goBack_Click);
+            }
+        }
+
+        private void Document_ContextMenuShowing(object sender, HtmlElementEventArgs e)
+        {
+            menuStrip.Show(browserWindow, e.ClientMousePosition);
+            // Returning false suppresses the browser's own context menu so only this one shows.
+            e.ReturnValue = false;
+        }
+
+        private void setImage_Click(object sender, EventArgs e)
+        {
+            string selectedMedia = (string)mediaList.SelectedItem;
+            if (selectedMedia == null)
+            {
+                return;
+            }
+            if (selectedMedia.IndexOf("*") == (selectedMedia.Length - 1))
+            {
+                selectedMedia = selectedMedia.Substring(0, selectedMedia.Length - 2);
+            }
+
+            string htmlTxt = string.Empty;
+            string imgURL = string.Empty;
+            string destinationPath = m_processFolder + "\\" + selectedMedia;
+
+            // The menu item's text decides the target. This string must match the caption given in
+            // browserWindow_Navigated exactly.
+            if (sender.ToString() == "Set as folder image")
+            {
+                destinationPath += "\\folder.jpg";
+                htmlTxt = browserWindow.Document.ActiveElement.InnerHtml.ToString();
+                // Takes the text from just past `src="` up to two characters before the end. For
+                // `<img src="/a.jpg">` this yields "/a.jpg".
+                imgURL = htmlTxt.Substring(htmlTxt.IndexOf("src=") + 5, (htmlTxt.Length - 2) - (htmlTxt.IndexOf("src=") + 5));
+            }
+            else
+            {
+                destinationPath += "\\backdrop.jpg";
+                htmlTxt = browserWindow.Document.ActiveElement.OuterHtml.ToString();
+                // Takes the text from just past `href="` through ".jpg" inclusive. For `<a
+                // href="/b/x.jpg">` this yields "/b/x.jpg".
+                imgURL = htmlTxt.Substring(htmlTxt.IndexOf("href=") + 6, (htmlTxt.IndexOf(".jpg")+4) - (htmlTxt.IndexOf("href=") + 6));
+            }
+
+            // A relative link is made absolute against the current page's domain over http.
+            if (imgURL.Substring(0,5) != "http:" && !imgURL.StartsWith("https:"))
+            {
+                if (imgURL.Substring(0,1) == "/")
+                {
+                    imgURL = "http://" + browserWindow.Document.Domain.ToString() + imgURL;
+                }
+                else
+                {
+                    imgURL = "http://" + browserWindow.Document.Domain.ToString() + "/" + imgURL;
+                }
+            }
+
+            WebClient webclient = new WebClient();
+
+            try
+            {
+                if (sender.ToString() == "Set as folder image")
+                {
+                    if (coverImg.Image != null)
+                    {
+                        coverImg.Image = null;
+                    }
+                    webclient.DownloadFile(imgURL, destinationPath);
+                    loadImage("folder", destinationPath);
+                    statusLab.Text = "Set as folder image";
+                    webclient.Dispose();
+                }
+                else
+                {
+                    if (backgroundImg.Image != null)
+                    {
+                        backgroundImg.Image = null;
+                    }
+                    webclient.DownloadFile(imgURL, destinationPath);
+                    loadImage("backdrop", destinationPath);
+                    statusLab.Text = "Set as backdrop";
+                    webclient.Dispose();
+                }
+            }
+            catch (WebException ex)
+            {
+                MessageBox.Show("Error downloading image: " + ex.ToString());
+            }
+        }
+
+        private void goBack_Click(object sender, EventArgs e)
+        {
+            browserWindow.GoBack();
+        }
+        #endregion
+    }
+}
