@@ -52,10 +52,8 @@ namespace MediaMetaMaster
 
                 foreach (string subFolder in subFolderSearch)
                 {
-                    // The listed name is the path lowercased and then title-cased, e.g. "the
-                    // matrix" becomes "The Matrix". Later paths are rebuilt from this text rather
-                    // than the real folder name.
-                    subFolderPath = CultureInfo.InvariantCulture.TextInfo.ToTitleCase(subFolder.ToLower()).ToString();
+                    // The listed name is the folder's real name: later paths are rebuilt from it.
+                    subFolderPath = subFolder;
 
                     hasImg = checkFolderImg(subFolder);
 
@@ -87,9 +85,6 @@ namespace MediaMetaMaster
             {
                 return;
             }
-            string folderImgPath = m_processFolder + "\\" + selectedMedia + "\\folder.jpg";
-            string backdropImgPath = m_processFolder + "\\" + selectedMedia + "\\backdrop.jpg";
-
             if (coverImg.Image != null)
             {
                 coverImg.Image = null;
@@ -101,11 +96,13 @@ namespace MediaMetaMaster
 
             // Entries for folders without folder.jpg end in " *". Dropping the last two characters
             // gives the bare name, e.g. "Alien *" becomes "Alien", which is then used for the
-            // search text.
+            // image paths and the search text.
             if (selectedMedia.IndexOf("*") == (selectedMedia.Length - 1))
             {
                 selectedMedia = selectedMedia.Substring(0, selectedMedia.Length - 2);
             }
+            string folderImgPath = m_processFolder + "\\" + selectedMedia + "\\folder.jpg";
+            string backdropImgPath = m_processFolder + "\\" + selectedMedia + "\\backdrop.jpg";
 
             loadImage("folder", folderImgPath);
             loadImage("backdrop", backdropImgPath);
@@ -156,11 +153,11 @@ namespace MediaMetaMaster
         {
             string folderName = string.Empty;
 
-            if (folderPath.LastIndexOf('\\') >= 0)
+            if (folderPath.LastIndexOf(Path.DirectorySeparatorChar) >= 0)
             {
-                // Returns the text after the last backslash, e.g. "C:\Films\Alien" gives "Alien".
-                // A path with no backslash gives an empty string.
-                folderName = folderPath.Substring(folderPath.LastIndexOf('\\') + 1, folderPath.Length - (folderPath.LastIndexOf('\\') + 1));
+                // Returns the text after the last separator, e.g. "C:\Films\Alien" gives "Alien".
+                // A path with no separator gives an empty string.
+                folderName = folderPath.Substring(folderPath.LastIndexOf(Path.DirectorySeparatorChar) + 1, folderPath.Length - (folderPath.LastIndexOf(Path.DirectorySeparatorChar) + 1));
             }
 
             return folderName;
