@@ -22,7 +22,7 @@ namespace MediaMetaMaster
         {
             FolderBrowserDialog folderDlg = new FolderBrowserDialog();
             folderDlg.Description = "Select folder";
-            folderDlg.SelectedPath = Environment.SpecialFolder.MyComputer.ToString();
+            folderDlg.RootFolder = Environment.SpecialFolder.MyComputer;
 
             if (folderDlg.ShowDialog() == DialogResult.OK)
             {
@@ -107,8 +107,9 @@ namespace MediaMetaMaster
             loadImage("folder", folderImgPath);
             loadImage("backdrop", backdropImgPath);
 
-            // Spaces become "+" as the query string encodes them.
-            selectedMedia = selectedMedia.Replace(" ", "+");
+            // Encoded for the query string: spaces become "+", and "&", "#" and "+" stay part of
+            // the search text.
+            selectedMedia = WebUtility.UrlEncode(selectedMedia);
 
             if (tvRad.Checked == true)
             {
@@ -169,18 +170,35 @@ namespace MediaMetaMaster
             {
                 FileStream fs = new FileStream(imagePath, FileMode.Open, FileAccess.Read);
 
-                if (imageType == "folder")
+                // The boxes get copies, as an image read from a stream needs the stream for as
+                // long as it lives.
+                try
                 {
-                    coverImg.SizeMode = PictureBoxSizeMode.StretchImage;
-                    coverImg.Image = Image.FromStream(fs);
+                    if (imageType == "folder")
+                    {
+                        coverImg.SizeMode = PictureBoxSizeMode.StretchImage;
+                        using (Image image = Image.FromStream(fs))
+                        {
+                            coverImg.Image = new Bitmap(image);
+                        }
+                    }
+                    else if (imageType == "backdrop")
+                    {
+                        backgroundImg.SizeMode = PictureBoxSizeMode.StretchImage;
+                        using (Image image = Image.FromStream(fs))
+                        {
+                            backgroundImg.Image = new Bitmap(image);
+                        }
+                    }
                 }
-                else if (imageType == "backdrop")
+                catch (ArgumentException)
                 {
-                    backgroundImg.SizeMode = PictureBoxSizeMode.StretchImage;
-                    backgroundImg.Image = Image.FromStream(fs);
+                    MessageBox.Show("Error: image invalid " + imagePath);
                 }
-
-                fs.Close();
+                finally
+                {
+                    fs.Close();
+                }
             }
         }
         #endregion
@@ -191,8 +209,13 @@ namespace MediaMetaMaster
             if (browserWindow.Document != null)
             {
                 browserWindow.Document.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
-                // The menu is rebuilt on every navigation. Document_ContextMenuShowing relies on
-                // it existing, and it can only fire after this subscription.
+                // The menu is rebuilt on every navigation and the old one disposed.
+                // Document_ContextMenuShowing relies on it existing, and it can only fire after
+                // this subscription.
+                if (menuStrip != null)
+                {
+                    menuStrip.Dispose();
+                }
                 menuStrip = new ContextMenuStrip();
                 menuStrip.Items.Add("Set as folder image", null, this.setImage_Click);
                 menuStrip.Items.Add("Set as background image", null, this.setImage_Click);
@@ -230,6 +253,12 @@ namespace MediaMetaMaster
             {
                 destinationPath += "\\folder.jpg";
                 htmlTxt = browserWindow.Document.ActiveElement.InnerHtml.ToString();
+                if (htmlTxt.IndexOf("src=") < 0)
+                {
+                    statusLab.Text = "Error: no image selected";
+                    MessageBox.Show("Error: no image selected");
+                    return;
+                }
                 // Takes the text from just past `src="` up to two characters before the end. For
                 // `<img src="/a.jpg">` this yields "/a.jpg".
                 imgURL = htmlTxt.Substring(htmlTxt.IndexOf("src=") + 5, (htmlTxt.Length - 2) - (htmlTxt.IndexOf("src=") + 5));
@@ -238,15 +267,21 @@ namespace MediaMetaMaster
             {
                 destinationPath += "\\backdrop.jpg";
                 htmlTxt = browserWindow.Document.ActiveElement.OuterHtml.ToString();
+                if (htmlTxt.IndexOf("href=") < 0 || htmlTxt.IndexOf(".jpg") < htmlTxt.IndexOf("href="))
+                {
+                    statusLab.Text = "Error: no image link selected";
+                    MessageBox.Show("Error: no image link selected");
+                    return;
+                }
                 // Takes the text from just past `href="` through ".jpg" inclusive. For `<a
                 // href="/b/x.jpg">` this yields "/b/x.jpg".
                 imgURL = htmlTxt.Substring(htmlTxt.IndexOf("href=") + 6, (htmlTxt.IndexOf(".jpg")+4) - (htmlTxt.IndexOf("href=") + 6));
             }
 
             // A relative link is made absolute against the current page's domain over http.
-            if (imgURL.Substring(0,5) != "http:" && !imgURL.StartsWith("https:"))
+            if (!imgURL.StartsWith("http:") && !imgURL.StartsWith("https:"))
             {
-                if (imgURL.Substring(0,1) == "/")
+                if (imgURL.StartsWith("/"))
                 {
                     imgURL = "http://" + browserWindow.Document.Domain.ToString() + imgURL;
                 }
@@ -258,6 +293,8 @@ namespace MediaMetaMaster
 
             WebClient webclient = new WebClient();
 
+            // The image is written only once it has all arrived, so a failed download leaves the
+            // old file in place.
             try
             {
                 if (sender.ToString() == "Set as folder image")
@@ -266,10 +303,9 @@ namespace MediaMetaMaster
                     {
                         coverImg.Image = null;
                     }
-                    webclient.DownloadFile(imgURL, destinationPath);
+                    File.WriteAllBytes(destinationPath, webclient.DownloadData(imgURL));
                     loadImage("folder", destinationPath);
                     statusLab.Text = "Set as folder image";
-                    webclient.Dispose();
                 }
                 else
                 {
@@ -277,15 +313,18 @@ namespace MediaMetaMaster
                     {
                         backgroundImg.Image = null;
                     }
-                    webclient.DownloadFile(imgURL, destinationPath);
+                    File.WriteAllBytes(destinationPath, webclient.DownloadData(imgURL));
                     loadImage("backdrop", destinationPath);
                     statusLab.Text = "Set as backdrop";
-                    webclient.Dispose();
                 }
             }
             catch (WebException ex)
             {
                 MessageBox.Show("Error downloading image: " + ex.ToString());
+            }
+            finally
+            {
+                webclient.Dispose();
             }
         }
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -11,7 +12,7 @@ using Xunit;
 namespace MediaMetaMaster.Tests
 {
     // Drives the real Main form through its own controls, on a folder tree made in the home
-    // folder for each test, since Mono's folder dialog starts there ("Personal"). The page jobs
+    // folder for each test, since Mono's folder dialog shows it ("Personal"). The page jobs
     // need the stand-ins of stubs/ in place: run these tests through start.sh.
     public class MainTests : IDisposable
     {
@@ -52,9 +53,9 @@ namespace MediaMetaMaster.Tests
             return (T)typeof(Main).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
         }
 
-        // Clicks a button and answers each window that opens over the main form while the click
-        // runs; returns how many opened.
-        int Click(string button, Action<Form> answer)
+        // Does the action and answers each window that opens over the main form while it runs;
+        // returns how many opened.
+        int Answer(Action action, Action<Form> answer)
         {
             int shown = 0;
             Timer timer = new Timer { Interval = 100 };
@@ -68,23 +69,23 @@ namespace MediaMetaMaster.Tests
                 }
             };
             timer.Start();
-            Control<Button>(button).PerformClick();
+            action();
             timer.Stop();
             return shown;
         }
 
         int Process()
         {
-            return Click("processBut", messageBox => messageBox.Close());
+            return Answer(Control<Button>("processBut").PerformClick, messageBox => messageBox.Close());
         }
 
         // Browse, then pick the test's folder under "Personal" in the dialog's tree and press OK.
         void Browse()
         {
-            Click("browseBut", dialog =>
+            Answer(Control<Button>("browseBut").PerformClick, dialog =>
             {
                 TreeView tree = dialog.Controls.OfType<TreeView>().Single();
-                TreeNode personal = tree.Nodes[0].Nodes[0];
+                TreeNode personal = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(node => node.Text == "Personal");
                 personal.Expand();
                 tree.SelectedNode = personal.Nodes.Cast<TreeNode>().Single(node => node.Text == name);
                 dialog.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
@@ -129,6 +130,12 @@ namespace MediaMetaMaster.Tests
             mediaList.SelectedItem = "the matrix *";
             Assert.Null(coverImg.Image);
             Assert.Equal(new Size(60, 25), backgroundImg.Image.Size);
+
+            // A folder.jpg that is no image shows the error, and the backdrop still loads.
+            File.WriteAllText(Path.Combine(root, "Alien", "folder.jpg"), "not an image");
+            Assert.Equal(1, Answer(() => mediaList.SelectedItem = "Alien", messageBox => messageBox.Close()));
+            Assert.Null(coverImg.Image);
+            Assert.Equal(new Size(40, 20), backgroundImg.Image.Size);
         }
 
         // The controls that the browser engine shows the page with.
@@ -144,11 +151,13 @@ namespace MediaMetaMaster.Tests
             Application.DoEvents();
         }
 
-        // Right-clicks the first picture of the page and picks an item of the program's menu.
-        void Pick(string item)
+        // Right-clicks the control of the page (by default its first picture) and picks an item of
+        // the program's menu; returns how many messages opened.
+        int Pick(string item, Control target = null)
         {
-            MouseUp(Page().OfType<PictureBox>().First(), MouseButtons.Right);
-            Control<ContextMenuStrip>("menuStrip").Items.Cast<ToolStripItem>().Single(menuItem => menuItem.Text == item).PerformClick();
+            MouseUp(target ?? Page().OfType<PictureBox>().First(), MouseButtons.Right);
+            ToolStripItem picked = Control<ContextMenuStrip>("menuStrip").Items.Cast<ToolStripItem>().Single(menuItem => menuItem.Text == item);
+            return Answer(picked.PerformClick, messageBox => messageBox.Close());
         }
 
         void SelectTheMatrix()
@@ -186,6 +195,25 @@ namespace MediaMetaMaster.Tests
                 Assert.Equal(new Size(width, height), saved.Size);
             }
             Assert.Equal(new Size(width, height), Control<PictureBox>(box).Image.Size);
+
+            // A link with no image, or an image that can't be fetched, shows the error and keeps
+            // the saved file.
+            Assert.Equal(1, Pick(item, Page().OfType<LinkLabel>().First()));
+            Assert.StartsWith("Error: no image", Control<ToolStripStatusLabel>("statusLab").Text);
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                Assert.Equal(1, Pick(item));
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
+            using (Image saved = Image.FromFile(Path.Combine(root, "the matrix", file)))
+            {
+                Assert.Equal(new Size(width, height), saved.Size);
+            }
         }
 
         [Fact]

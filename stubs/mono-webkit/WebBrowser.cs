@@ -57,6 +57,21 @@ namespace Mono.WebKit
             return true;
         }
 
+        // Mono's control reloads the page each time the form is enabled or disabled, as around a
+        // message box, and hands out no Document until the page is in place again.
+        public void Reload(ReloadOption option)
+        {
+            if (current >= 0)
+            {
+                Open(history[current]);
+            }
+        }
+
+        public void Reload()
+        {
+            Reload(ReloadOption.None);
+        }
+
         // Mono's control hands out its Document after LoadFinished and raises Navigated on
         // LoadCommited, so both come after the page is in place.
         void Open(string url)
@@ -81,7 +96,7 @@ namespace Mono.WebKit
         void Show(Uri address, HtmlAgilityPack.HtmlDocument page)
         {
             view.Controls.Clear();
-            Label title = new Label { AutoSize = true, Text = document.Title, Font = new Font(view.Font.FontFamily, 14, FontStyle.Bold) };
+            Label title = new Label { AutoSize = true, UseMnemonic = false, Text = document.Title, Font = new Font(view.Font.FontFamily, 14, FontStyle.Bold) };
             view.Controls.Add(title);
             view.SetFlowBreak(title, true);
             foreach (HtmlAgilityPack.HtmlNode anchor in page.DocumentNode.Descendants("a"))
@@ -162,8 +177,6 @@ namespace Mono.WebKit
         public void Go(int index, bool relative) { }
         public void Go(string url, LoadFlags flags) { }
         public void Home() { }
-        public void Reload() { }
-        public void Reload(ReloadOption option) { }
         public void Stop() { }
         public bool CanGoForward { get { return false; } }
         public int HistoryCount { get { return 0; } }
