@@ -26,7 +26,7 @@ namespace MediaMetaMaster
 
             if (folderDlg.ShowDialog() == DialogResult.OK)
             {
-                m_processFolder = folderDlg.SelectedPath.ToString();
+                m_processFolder = folderDlg.SelectedPath;
                 folderPathText.Text = m_processFolder;
             }
         }
@@ -252,7 +252,7 @@ namespace MediaMetaMaster
             if (sender.ToString() == "Set as folder image")
             {
                 destinationPath += "\\folder.jpg";
-                htmlTxt = browserWindow.Document.ActiveElement.InnerHtml.ToString();
+                htmlTxt = browserWindow.Document.ActiveElement.InnerHtml;
                 if (htmlTxt.IndexOf("src=") < 0)
                 {
                     statusLab.Text = "Error: no image selected";
@@ -266,7 +266,7 @@ namespace MediaMetaMaster
             else
             {
                 destinationPath += "\\backdrop.jpg";
-                htmlTxt = browserWindow.Document.ActiveElement.OuterHtml.ToString();
+                htmlTxt = browserWindow.Document.ActiveElement.OuterHtml;
                 if (htmlTxt.IndexOf("href=") < 0 || htmlTxt.IndexOf(".jpg") < htmlTxt.IndexOf("href="))
                 {
                     statusLab.Text = "Error: no image link selected";
@@ -283,11 +283,11 @@ namespace MediaMetaMaster
             {
                 if (imgURL.StartsWith("/"))
                 {
-                    imgURL = "http://" + browserWindow.Document.Domain.ToString() + imgURL;
+                    imgURL = "http://" + browserWindow.Document.Domain + imgURL;
                 }
                 else
                 {
-                    imgURL = "http://" + browserWindow.Document.Domain.ToString() + "/" + imgURL;
+                    imgURL = "http://" + browserWindow.Document.Domain + "/" + imgURL;
                 }
             }
 
