@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using System.Globalization;
 using System.Net;
 
 namespace MediaMetaMaster
@@ -48,24 +47,20 @@ namespace MediaMetaMaster
             {
                 mediaList.Items.Clear();
                 string[] subFolderSearch = Directory.GetDirectories(m_processFolder);
-                string subFolderPath = string.Empty;
 
                 foreach (string subFolder in subFolderSearch)
                 {
-                    // The listed name is the folder's real name: later paths are rebuilt from it.
-                    subFolderPath = subFolder;
-
                     hasImg = checkFolderImg(subFolder);
 
                     if (hasImg == true)
                     {
-                        mediaList.Items.Add(getFolderName(subFolderPath));
+                        mediaList.Items.Add(getFolderName(subFolder));
                     }
                     else
                     {
                         // The " *" suffix marks a folder with no cover. The code that selects and
                         // sets images strips exactly these two characters.
-                        mediaList.Items.Add(getFolderName(subFolderPath) + " *");
+                        mediaList.Items.Add(getFolderName(subFolder) + " *");
                     }
                 }
                 statusLab.Text = "Folder processed";
